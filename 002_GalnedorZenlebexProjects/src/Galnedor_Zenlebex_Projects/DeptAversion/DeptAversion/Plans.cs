@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace DeptAversion
+{
+    class Plans
+    {
+        public static List<PlanItem> userPlans = new List<PlanItem>();
+        public static void init()
+        {
+            userPlans.Clear();
+        }
+    }
+}
