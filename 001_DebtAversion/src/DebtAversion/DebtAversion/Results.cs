@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using DebtAversion.Properties;
+using DeptAversion;
 
 namespace DebtAversion
 {
@@ -160,7 +161,7 @@ namespace DebtAversion
 
                 foreach(PlanItem pi in Plans.userPlans)
                 {
-                    strBuilder = "" + pi.year + Results.delimiter + pi.chosenDebt.getIndex() + Results.delimiter + pi.chosenDebt.getName() + Results.delimiter + pi.amount + Results.delimiter + pi.chosenDebt.getInterestRate() + Results.delimiter + pi.chosenDebt.getAmountByYear(pi.year); 
+                    strBuilder = "" + pi.year + Results.delimiter + pi.chosenDept.getIndex() + Results.delimiter + pi.chosenDept.getName() + Results.delimiter + pi.amount + Results.delimiter + pi.chosenDept.getInterestRate() + Results.delimiter + pi.chosenDept.getAmountByYear(pi.year); 
                     resultsStream.WriteLine(strBuilder);
                 }
 
@@ -201,7 +202,7 @@ namespace DebtAversion
                 resultsStream.WriteLine(getMainResultsHeaderStr());
                 double total = 0.0;
                 int index = 0;
-                foreach (Debt debt  in Debts.debtList)
+                foreach (Dept debt  in Depts.deptList)
                 {
                     
                     if (index != 0) resultsStream.WriteLine();

@@ -25,10 +25,10 @@ namespace DeptAversion
         {
         	//First we parse the string to float
             float result = -1;
-            String formattedStr = str.Replace(".", ",");
+            String formattedStr = str.Replace(",", ".");
             try
             {
-                result = Single.Parse(formattedStr);
+                result = Single.Parse(formattedStr, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {

@@ -1,0 +1,135 @@
+using DeptAversion;
+using DeptAversion.Properties;
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace DeptAversion.Tests
+{
+    public class GameTests : IDisposable
+    {
+        private readonly bool allowMoneyLeftOver = Settings.Default.allowMoneyLeftOver;
+        private readonly bool integrativeMode = Settings.Default.integrativeMode;
+        private readonly int years = Settings.Default.years;
+
+        public GameTests()
+        {
+            Settings.Default.allowMoneyLeftOver = false;
+            Settings.Default.integrativeMode = false;
+        }
+
+        public void Dispose()
+        {
+            Settings.Default.allowMoneyLeftOver = allowMoneyLeftOver;
+            Settings.Default.integrativeMode = integrativeMode;
+            Settings.Default.years = years;
+        }
+
+        private static String[] loanNamesOf(String file)
+        {
+            return File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + file).Skip(1)
+                .Select(line => line.Split(',')[0]).ToArray();
+        }
+
+        private static String[] loanNames()
+        {
+            return Depts.deptList.Select(dept => dept.getName()).ToArray();
+        }
+
+        [Fact]
+        public void startOpensTheGameOnTheLoansOfTheChosenMode()
+        {
+            MainDialog dialog = new MainDialog();
+            dialog.integrativeModeBox.Checked = true;
+            dialog.yearsBox.Value = 3;
+            dialog.writeSettings();
+            new Form1();
+            Assert.Equal(loanNamesOf("LoansICondition.txt"), loanNames());
+            Assert.Equal(3, Settings.Default.years);
+            Assert.Equal(5000f, Form1.getCurrentMoneyLeft());
+
+            dialog.integrativeModeBox.Checked = false;
+            dialog.writeSettings();
+            new Form1();
+            Assert.Equal(loanNamesOf("Loans.txt"), loanNames());
+        }
+
+        [Fact]
+        public void payingPutsTheAmountOnTheLoanAndTakesItFromTheMoney()
+        {
+            Form1 game = new Form1();
+            Dept first = Depts.deptList[0], second = Depts.deptList[1];
+            Assert.Null(game.pay(first, "1000"));
+            Assert.Null(game.pay(second, "250.50"));
+            Assert.Equal(5000f - 1250.50f, Form1.getCurrentMoneyLeft());
+            Assert.Equal(1000f, first.getMoneyBuffer());
+            Assert.Equal(250.50f, second.getMoneyBuffer());
+            Assert.Equal(new[] { 1000f, 250.50f }, Plans.userPlans.Select(plan => plan.amount));
+            Assert.All(Plans.userPlans, plan => Assert.Equal(0, plan.year));
+        }
+
+        [Fact]
+        public void refusedPaymentsAndRoundsChangeNothing()
+        {
+            Form1 game = new Form1();
+            Dept small = Depts.deptList.OrderBy(dept => dept.getCurrentAmount()).First();
+            Dept big = Depts.deptList.OrderBy(dept => dept.getCurrentAmount()).Last();
+            Assert.Null(game.pay(small, "1000"));
+            float moneyLeft = Form1.getCurrentMoneyLeft();
+
+            foreach (String amount in new[] { "", "abc", "0", "-5" })
+                Assert.Equal("Please enter an amount above 0.", game.pay(small, amount));
+            Assert.Equal("That is more than is left of " + small.getName() + ".",
+                game.pay(small, "" + (small.getCurrentAmount() - 999)));
+            Assert.Equal("You do not have that much money left.", game.pay(big, "" + (moneyLeft + 1)));
+            Assert.Equal("Please pay all your money onto the loans before the next round.", game.nextRound());
+
+            Assert.Equal(moneyLeft, Form1.getCurrentMoneyLeft());
+            Assert.Equal(1000f, small.getMoneyBuffer());
+            Assert.Equal(0f, big.getMoneyBuffer());
+            Assert.Single(Plans.userPlans);
+            Assert.All(Depts.deptList, dept => Assert.Single(dept.amountByYears));
+        }
+
+        [Fact]
+        public void nextRoundAppliesPaymentsAndInterestAndGivesTheRoundsMoney()
+        {
+            Settings.Default.allowMoneyLeftOver = true;
+            Form1 game = new Form1();
+            Dept paid = Depts.deptList[0], unpaid = Depts.deptList[1];
+            float paidAmount = paid.getCurrentAmount(), unpaidAmount = unpaid.getCurrentAmount();
+            Assert.Null(game.pay(paid, "1000"));
+
+            Assert.Null(game.nextRound());
+
+            Assert.Equal(Utils.getTwoDecimalFloat((paidAmount - 1000f) * paid.getInterestRateMultiplier()), paid.getCurrentAmount());
+            Assert.Equal(Utils.getTwoDecimalFloat(unpaidAmount * unpaid.getInterestRateMultiplier()), unpaid.getCurrentAmount());
+            Assert.Equal(0f, paid.getMoneyBuffer());
+            Assert.Equal(Utils.getTwoDecimalFloat(4000f * (1f + Settings.Default.userMoneyInterestRate * 0.01f) + 5000f),
+                Form1.getCurrentMoneyLeft());
+        }
+
+        [Fact]
+        public void amountsReadWithPointOrCommaInAnyCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                foreach (String name in new[] { "", "en-US", "de-DE" })
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
+                    Assert.Equal(12.5f, Utils.getTwoDecimalFloatOfStr("12.50"));
+                    Assert.Equal(12.5f, Utils.getTwoDecimalFloatOfStr("12,50"));
+                    Assert.Equal(-1f, Utils.getTwoDecimalFloatOfStr("twelve"));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+    }
+}
