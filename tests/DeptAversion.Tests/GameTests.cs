@@ -1,6 +1,7 @@
 using DeptAversion;
 using DeptAversion.Properties;
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -110,6 +111,59 @@ namespace DeptAversion.Tests
             Assert.Equal(0f, paid.getMoneyBuffer());
             Assert.Equal(Utils.getTwoDecimalFloat(4000f * (1f + Settings.Default.userMoneyInterestRate * 0.01f) + 5000f),
                 Form1.getCurrentMoneyLeft());
+        }
+
+        private static String[] playGame(int subject)
+        {
+            Form1 game = new Form1();
+            Assert.Null(game.pay(Depts.deptList[0], "1000"));
+            Assert.Null(game.nextRound());
+            Assert.Null(game.pay(Depts.deptList[1], "2000.50"));
+            Assert.Equal("Thank you for taking part!", game.nextRound());
+            Assert.Equal(Account.getHistoryOfYear(1) - 2000.50f, Form1.getCurrentMoneyLeft());
+            Assert.Equal(Form1.getCurrentMoneyLeft(), Account.getHistoryOfYear(2));
+            return Depts.deptList.Select(dept => subject + "|" + dept.getName() + "|" + String.Join("|", dept.amountByYears) + "|")
+                .Concat(new[] { subject + "|" + String.Join("|", Enumerable.Range(0, 3).Select(Account.getHistoryOfYear)) + "|" })
+                .ToArray();
+        }
+
+        private static void assertCombined(String file, IEnumerable<String> expected)
+        {
+            String[] lines = File.ReadAllLines(Results.getResultBasePath() + file).Skip(1).ToArray();
+            Assert.Equal(expected.Count(), lines.Length);
+            foreach (var pair in expected.Zip(lines, (start, line) => new { start, line }))
+                Assert.StartsWith(pair.start, pair.line);
+        }
+
+        [Fact]
+        public void eachGameEndsWithItsResultsSavedAndCombined()
+        {
+            Settings.Default.allowMoneyLeftOver = true;
+            Settings.Default.years = 2;
+            String basePath = Results.getResultBasePath();
+            Directory.Delete(basePath, true);
+            try
+            {
+                String[] first = playGame(1), second = playGame(2);
+                Settings.Default.integrativeMode = true;
+                String[] third = playGame(3);
+
+                foreach (int subject in new[] { 1, 2, 3 })
+                {
+                    Assert.Equal(3, Directory.GetFiles(basePath + subject).Length);
+                    Assert.Single(Directory.GetFiles(basePath + subject, "MiscResults*.txt"));
+                }
+                Assert.Contains("Money leftover in the end: " + Form1.getCurrentMoneyLeft(),
+                    File.ReadAllText(Directory.GetFiles(basePath + 3, "MiscResults*.txt")[0]));
+                assertCombined("Results_Combined.txt", first.Take(first.Length - 1).Concat(second.Take(second.Length - 1)));
+                assertCombined("Results_CB_Combined.txt", new[] { first.Last(), second.Last() });
+                assertCombined("I_Results_Combined.txt", third.Take(third.Length - 1));
+                assertCombined("I_Results_CB_Combined.txt", new[] { third.Last() });
+            }
+            finally
+            {
+                Directory.Delete(basePath, true);
+            }
         }
 
         [Fact]

@@ -44,7 +44,12 @@ namespace DeptAversion
             Button nextButton = new Button();
             nextButton.Text = "Next round";
             nextButton.AutoSize = true;
-            nextButton.Click += (sender, e) => show(nextRound());
+            nextButton.Click += (sender, e) =>
+            {
+                show(nextRound());
+                if (year == Settings.Default.years)
+                    Close();
+            };
             FlowLayoutPanel panel = new FlowLayoutPanel();
             panel.FlowDirection = FlowDirection.TopDown;
             panel.AutoSize = true;
@@ -85,8 +90,14 @@ namespace DeptAversion
                 dept.clearMoneyBuffer();
             }
             year++;
-            Account.newYearStarted();
-            return null;
+            if (year < Settings.Default.years)
+            {
+                Account.newYearStarted();
+                return null;
+            }
+            Account.saveThisRoundHistory();
+            Results.saveCurrentResults();
+            return "Thank you for taking part!";
         }
 
         private void show(String message)
