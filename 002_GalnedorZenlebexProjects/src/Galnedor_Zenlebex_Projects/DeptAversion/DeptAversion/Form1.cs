@@ -56,8 +56,8 @@ namespace DeptAversion
             panel.WrapContents = false;
             panel.Controls.AddRange(new Control[] { stateLabel, loanTable, nextButton });
             Controls.Add(panel);
-            ClientSize = panel.PreferredSize;
             showState();
+            ClientSize = panel.PreferredSize;
         }
 
         public static float getCurrentMoneyLeft()
