@@ -15,6 +15,7 @@ namespace DeptAversion.Tests
         private readonly bool allowMoneyLeftOver = Settings.Default.allowMoneyLeftOver;
         private readonly bool integrativeMode = Settings.Default.integrativeMode;
         private readonly int years = Settings.Default.years;
+        private readonly int debtAversionYears = DebtAversion.Properties.Settings.Default.years;
 
         public GameTests()
         {
@@ -27,6 +28,7 @@ namespace DeptAversion.Tests
             Settings.Default.allowMoneyLeftOver = allowMoneyLeftOver;
             Settings.Default.integrativeMode = integrativeMode;
             Settings.Default.years = years;
+            DebtAversion.Properties.Settings.Default.years = debtAversionYears;
         }
 
         private static String[] loanNamesOf(String file)
@@ -127,9 +129,11 @@ namespace DeptAversion.Tests
                 .ToArray();
         }
 
-        private static void assertCombined(String file, IEnumerable<String> expected)
+        private static void assertCombined(String file, String header, IEnumerable<String> expected)
         {
-            String[] lines = File.ReadAllLines(Results.getResultBasePath() + file).Skip(1).ToArray();
+            String[] lines = File.ReadAllLines(file);
+            Assert.StartsWith(header, lines[0]);
+            lines = lines.Skip(1).ToArray();
             Assert.Equal(expected.Count(), lines.Length);
             foreach (var pair in expected.Zip(lines, (start, line) => new { start, line }))
                 Assert.StartsWith(pair.start, pair.line);
@@ -155,10 +159,16 @@ namespace DeptAversion.Tests
                 }
                 Assert.Contains("Money leftover in the end: " + Form1.getCurrentMoneyLeft(),
                     File.ReadAllText(Directory.GetFiles(basePath + 3, "MiscResults*.txt")[0]));
-                assertCombined("Results_Combined.txt", first.Take(first.Length - 1).Concat(second.Take(second.Length - 1)));
-                assertCombined("Results_CB_Combined.txt", new[] { first.Last(), second.Last() });
-                assertCombined("I_Results_Combined.txt", third.Take(third.Length - 1));
-                assertCombined("I_Results_CB_Combined.txt", new[] { third.Last() });
+                String debtsHeader = "#Subject Number|debt name|initial|round 1|round 2|", balanceHeader = "#Subject number|initial|round 1|round 2|";
+                assertCombined(basePath + "Results_Combined.txt", debtsHeader, first.Take(first.Length - 1).Concat(second.Take(second.Length - 1)));
+                assertCombined(basePath + "Results_CB_Combined.txt", balanceHeader, new[] { first.Last(), second.Last() });
+                assertCombined(basePath + "I_Results_Combined.txt", debtsHeader, third.Take(third.Length - 1));
+                assertCombined(basePath + "I_Results_CB_Combined.txt", balanceHeader, new[] { third.Last() });
+
+                DebtAversion.Properties.Settings.Default.years = 2;
+                DebtAversion.Results.saveCurrentResults();
+                assertCombined(DebtAversion.Results.getResultBasePath() + "Results_CB_Combined.txt", balanceHeader,
+                    new[] { DebtAversion.Properties.Settings.Default.subjectNumber + third.Last().Substring(1) });
             }
             finally
             {

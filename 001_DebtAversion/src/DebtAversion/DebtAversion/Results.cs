@@ -84,6 +84,11 @@ namespace DebtAversion
 
         }
 
+        public static String getCBResultsHeaderStr()
+        {
+            return Results.commentMarker + "Subject number" + Results.delimiter + getRoundsStr() + Results.delim;
+        }
+
         public static String getRoundsStr()
         {
             String res = "initial";
@@ -184,7 +189,7 @@ namespace DebtAversion
                     roundsStr += Account.getHistoryOfYear(year) + Results.delimiter;
                     year++;
                 }
-                resultsStream.WriteLine(Results.commentMarker + "Subject number" + Results.delimiter + getRoundsStr() + Results.delim);
+                resultsStream.WriteLine(getCBResultsHeaderStr());
                 resultsStream.WriteLine(subjectNumber + Results.delimiter + roundsStr);
 
             }
@@ -244,7 +249,7 @@ namespace DebtAversion
 
             string combinedFileStr = "";
 
-            combinedFileStr = combinedFileStr + getMainResultsHeaderStr() + Environment.NewLine;
+            combinedFileStr = combinedFileStr + (findFile.Contains(resultCBFileName) ? getCBResultsHeaderStr() : getMainResultsHeaderStr()) + Environment.NewLine;
 
             foreach (string dir in dirs)
             {

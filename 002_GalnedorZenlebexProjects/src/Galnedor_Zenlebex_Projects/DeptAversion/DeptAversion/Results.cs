@@ -44,6 +44,11 @@ namespace DeptAversion
                 "the amount of unpaid debt" + delim + "sum of total debt" + delim + "cash balance in 25 round" + delim +"Final total debt";   
         }
 
+        public static String getCBResultsHeaderStr()
+        {
+            return "#Subject number" + delimiter + getRoundsStr() + delim + "(Note that round 5 player didn't receive money)";
+        }
+
 
         public static String getRoundsStr()
         {
@@ -111,8 +116,7 @@ namespace DeptAversion
                 for (int i = 0; i < Settings.Default.years + 1; i++)
                     accountbb += Account.getHistoryOfYear(i) + delimiter;
 
-                sw.WriteLine("#Subject number" + delimiter
-                        + getRoundsStr() + delim + "(Note that round 5 player didn't receive money)");
+                sw.WriteLine(getCBResultsHeaderStr());
                 sw.WriteLine("" + resultNum + delimiter
                         + accountbb);
             }
@@ -153,7 +157,7 @@ namespace DeptAversion
             int resultNum = 1;
             bool dirFree = true;
             String dirPath = "";
-            String combinedResultsFile = getMainResultsHeaderStr() + Environment.NewLine;
+            String combinedResultsFile = (findFile.Contains(resultCBFileName) ? getCBResultsHeaderStr() : getMainResultsHeaderStr()) + Environment.NewLine;
 
             while (dirFree)
             {
