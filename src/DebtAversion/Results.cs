@@ -27,7 +27,7 @@ namespace DebtAversion
         {
             Int64 retval = 0;
             TimeSpan t = (DateTime.UtcNow - new DateTime(1970, 1, 1));
-            retval = (Int64)t.Ticks;
+            retval = t.Ticks;
             retval /= TimeSpan.TicksPerSecond;
             return retval.ToString();
         }
@@ -54,9 +54,7 @@ namespace DebtAversion
 
         public static String getMainResultsHeaderStr()
         {
-            string commentMarker = Results.commentMarker;
             string subjectStr = "Subject Number";
-            string delim = Results.delim;
             string namesStr = "debt name";
             string rounds = Results.getRoundsStr();
             string unpaidDebt = "the amount of unpaid debt";
@@ -134,13 +132,12 @@ namespace DebtAversion
 
             //gather all results
             String resultsPath = getResultBasePath() + subjectNumber + "/";
-            Boolean pathExists = Results.pathExists(resultsPath);
-            if (!pathExists)
+            if (!pathExists(resultsPath))
             {
                 Directory.CreateDirectory(resultsPath);
             }
             
-            StreamWriter resultsStream = new StreamWriter(resultsPath + miscResultFileName + getTimestamp() + Results.filePostFix); ;
+            StreamWriter resultsStream = new StreamWriter(resultsPath + miscResultFileName + getTimestamp() + Results.filePostFix);
             try
             {
 
@@ -254,12 +251,10 @@ namespace DebtAversion
             foreach (string dir in dirs)
             {
                 scanDir = dir+"/";
-                Boolean pathExists = Results.pathExists(scanDir);
-                if (pathExists)
+                if (pathExists(scanDir))
                 {
                     String scanFile = scanDir + findFile;
-                    Boolean fileExists = Results.fileExists(scanFile);
-                    if (fileExists)
+                    if (fileExists(scanFile))
                     {
                         combinedFileStr = combinedFileStr + Utils.getFileStr(scanFile, Results.commentMarker);
                     }

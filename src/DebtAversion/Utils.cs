@@ -36,7 +36,7 @@ namespace DebtAversion
 
             try
             {
-                Boolean isDouble = double.TryParse(buildStr, NumberStyles.Any, CultureInfo.InvariantCulture, out returnDouble);
+                double.TryParse(buildStr, NumberStyles.Any, CultureInfo.InvariantCulture, out returnDouble);
 
             }
             catch (Exception)

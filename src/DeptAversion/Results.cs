@@ -19,7 +19,7 @@ namespace DeptAversion
         public static string getTimestamp()
         {
             //Returns Epoc unix time as string.
-            return ((DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks) / (long)10000000) + "";
+            return ((DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks) / TimeSpan.TicksPerSecond) + "";
         }
 
         public static bool pathExists(String path)
@@ -53,11 +53,9 @@ namespace DeptAversion
         public static String getRoundsStr()
         {
             String str = "initial";
-            String test;
             for (int i = 0; i< Settings.Default.years; i++)
             {
-                test = str + delim + "round " + (i + 1);
-                str = test;
+                str = str + delim + "round " + (i + 1);
             }
             return str;
         }

@@ -26,7 +26,7 @@ namespace DeptAversion
                 sum += 40000f;
 
             currentAmount *= DeptAversion.Properties.Settings.Default.userMoneyInterestRate * 0.01f + 1f;
-            currentAmount += 5000f;
+            currentAmount += DeptAversion.Properties.Settings.Default.yearlyIncome;
             currentAmount += sum;
             currentAmount = Utils.getTwoDecimalFloat(currentAmount);
 
