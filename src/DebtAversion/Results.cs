@@ -260,15 +260,15 @@ namespace DebtAversion
                     }
                 }
             }
-            StreamWriter combinResultFile = new StreamWriter(getResultBasePath() + resultFileName);
+            StreamWriter combinedResultFile = new StreamWriter(getResultBasePath() + resultFileName);
             try
             {
-                combinResultFile.Write(combinedFileStr);
+                combinedResultFile.Write(combinedFileStr);
             }
             finally
             {
-                if (combinResultFile != null)
-                    combinResultFile.Dispose();
+                if (combinedResultFile != null)
+                    combinedResultFile.Dispose();
             }
         }
 

@@ -47,7 +47,7 @@ namespace DebtAversion
         }
 
 
-        public static string getFileStr(String filePath, String commetMarker)
+        public static string getFileStr(String filePath, String commentMarker)
         {
             String strBuilder = "";
 

@@ -110,13 +110,13 @@ namespace DeptAversion
             /* Write account balance */
             using (StreamWriter sw = new StreamWriter(dirPath + getResultPrefix() + resultCBFileName + filePostFix))
             {
-                string accountbb = "";
+                string accountBalances = "";
                 for (int i = 0; i < Settings.Default.years + 1; i++)
-                    accountbb += Account.getHistoryOfYear(i) + delimiter;
+                    accountBalances += Account.getHistoryOfYear(i) + delimiter;
 
                 sw.WriteLine(getCBResultsHeaderStr());
                 sw.WriteLine("" + resultNum + delimiter
-                        + accountbb);
+                        + accountBalances);
             }
 
             /* Write debt account per round */
