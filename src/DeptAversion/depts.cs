@@ -113,7 +113,7 @@ namespace DeptAversion
             try {
                  amount = amountByYears.ElementAt(year);
             }
-            catch (Exception e) {
+            catch (Exception) {
                 Console.Write("!!ERROR reading from amountByYears-array!");
             }
             return amount;
@@ -174,7 +174,7 @@ namespace DeptAversion
                     if (s.Count() > 2)//because the csvFile also has an header...
                         deptList.Add(new Dept(s[0], float.Parse(s[1].Trim(), System.Globalization.CultureInfo.InvariantCulture), float.Parse(s[2].Trim(), System.Globalization.CultureInfo.InvariantCulture)));
                 }
-                catch (Exception e) { }
+                catch (Exception) { }
                 counter++;
             }
 
